@@ -1,0 +1,12 @@
+using Web1.Models;
+
+namespace Web1.Interfaces
+{
+    public interface IAllProducts
+    {
+        IEnumerable<Products> AllProductc { get; }
+        IEnumerable<Products> FavProducts { get; set; }
+
+        public Products GetObjectProduct(int productId);
+    }
+}
