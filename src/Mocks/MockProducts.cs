@@ -12,6 +12,7 @@ namespace Web1.Mocks
                 return new List<Products>
                 {
                     new Products {
+                        Id = 1,
                         Name = "Смарагд",
                         Weight = 1,
                         ShortDescription = "Туя.",
@@ -24,6 +25,7 @@ namespace Web1.Mocks
                     },
                     new Products
                     {
+                        Id = 2,
                         Name = "Красавица",
                         Weight = 2,
                         ShortDescription = "Груша.",
@@ -41,7 +43,7 @@ namespace Web1.Mocks
 
         public Products GetObjectProduct(int productId)
         {
-            throw new NotSupportedException();
+            return AllProductc.First(p => p.Id == productId);
         }
     }
 }

@@ -28,11 +28,11 @@ namespace Web1.Models
             message.Chat.Type = Telegram.Bot.Types.Enums.ChatType.Private;
             message.Chat.Username = "sample_user";
 
-            botClient.SendTextMessageAsync(message.Chat, textOutput);
+            botClient.SendMessage(message.Chat, textOutput);
         }
         public static async Task Test(string textOutput, bool s)
         {
-            var me = await botClient.GetMeAsync();
+            var me = await botClient.GetMe();
             Console.WriteLine("Hello, World! I am user {0} and my name is {1}.", me.Id, me.FirstName);
 
             Message message = new Message()
@@ -46,7 +46,7 @@ namespace Web1.Models
                 }
             };
 
-            await botClient.SendTextMessageAsync(message.Chat, textOutput);
+            await botClient.SendMessage(message.Chat, textOutput);
         }
 
         public async Task HandleUpdateAsync(ITelegramBotClient botClient, Update update, CancellationToken cancellationToken)
@@ -57,7 +57,7 @@ namespace Web1.Models
             message.Chat.Type = Telegram.Bot.Types.Enums.ChatType.Private;
             message.Chat.Username = "sample_user";
 
-            await botClient.SendTextMessageAsync(message.Chat, textOutput);
+            await botClient.SendMessage(message.Chat, textOutput);
 
             Console.WriteLine(JsonConvert.SerializeObject(update));
         }

@@ -1,0 +1,21 @@
+using Web1.Interfaces;
+using Web1.Mocks;
+
+var builder = WebApplication.CreateBuilder(args);
+
+builder.Services.AddControllersWithViews();
+builder.Services.AddTransient<IAllProducts, MockProducts>();
+builder.Services.AddTransient<IProductCategories, MockCategories>();
+
+var app = builder.Build();
+
+if (!app.Environment.IsDevelopment())
+{
+    app.UseExceptionHandler("/Home/Error");
+}
+
+app.MapControllerRoute(
+    name: "default",
+    pattern: "{controller=Home}/{action=Index}/{id?}");
+
+app.Run();
