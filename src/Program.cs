@@ -1,5 +1,6 @@
 using Web1.Interfaces;
 using Web1.Mocks;
+using Web1.Models;
 
 var builder = WebApplication.CreateBuilder(args);
 
@@ -8,6 +9,8 @@ builder.Services.AddTransient<IAllProducts, MockProducts>();
 builder.Services.AddTransient<IProductCategories, MockCategories>();
 
 var app = builder.Build();
+
+new TelgramBotHelper(app.Configuration).Test(app.Configuration["Telegram:Text"]!);
 
 if (!app.Environment.IsDevelopment())
 {

@@ -12,9 +12,9 @@ namespace Web1.Models
         private static TelegramBotClient botClient;
         private bool start = true;
 
-        public TelgramBotHelper()
+        public TelgramBotHelper(IConfiguration configuration)
         {
-            botClient = new TelegramBotClient("<TELEGRAM_BOT_TOKEN>");
+            botClient = new TelegramBotClient(new TelegramBotClientOptions(configuration["Telegram:Token"]!, configuration["Telegram:BaseUrl"]));
             botClient.StartReceiving(HandleUpdateAsync, HandleErrorAsync);
         }
         public void Test(string textOutput)

@@ -1,24 +1,66 @@
+extern alias TelegramBotApi;
+
 using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Web1.Interfaces;
+using Web1.Models;
 using Xunit;
 
 namespace Web1.Tests
 {
-    public class SiteTests : IClassFixture<WebApplicationFactory<Program>>
+    public class Servers : IDisposable
     {
-        private readonly WebApplicationFactory<Program> _site;
+        public readonly WebApplicationFactory<TelegramBotApi::Program> BotApi = new();
+        public readonly WebApplicationFactory<Program> Site = new();
 
-        public SiteTests(WebApplicationFactory<Program> site)
+        public Servers()
         {
-            _site = site;
+            BotApi.UseKestrel(8081);
+            BotApi.StartServer();
+            Site.StartServer();
+        }
+
+        public void Dispose()
+        {
+            Site.Dispose();
+            BotApi.Dispose();
+        }
+    }
+
+    public class SiteTests : IClassFixture<Servers>
+    {
+        private const long OwnerChatId = 813504003;
+        private readonly WebApplicationFactory<Program> _site;
+        private readonly HttpClient _botApi;
+
+        public SiteTests(Servers servers)
+        {
+            _site = servers.Site;
+            _botApi = servers.BotApi.CreateClient();
         }
 
         private async Task<string> GetPage(string url)
         {
             return WebUtility.HtmlDecode(await _site.CreateClient().GetStringAsync(url));
+        }
+
+        private async Task WaitForSentToOwner(string text, int times)
+        {
+            for (var tries = 0; tries < 100; tries++)
+            {
+                var sent = await _botApi.GetFromJsonAsync<JsonArray>("/sent");
+                if (sent!.Count(m => (long)m!["chat"]!["id"]! == OwnerChatId && (string?)m["text"] == text) >= times)
+                {
+                    return;
+                }
+                await Task.Delay(100);
+            }
+            Assert.Fail($"\"{text}\" was not sent {times} times to the owner's chat");
         }
 
         [Fact]
@@ -47,6 +89,25 @@ namespace Web1.Tests
         {
             var products = _site.Services.GetRequiredService<IAllProducts>();
             Assert.Equal("Красавица", products.GetObjectProduct(2).Name);
+        }
+
+        [Fact]
+        public async Task BotSendsTheStartTextAtStartAndForEachMessage()
+        {
+            var text = _site.Services.GetRequiredService<IConfiguration>()["Telegram:Text"]!;
+            await WaitForSentToOwner(text, 1);
+            await _botApi.PostAsync("/updates?chatId=42&text=hi", null);
+            await WaitForSentToOwner(text, 2);
+        }
+
+        [Fact]
+        public async Task StaticTestIntroducesTheBotAndSendsItsText()
+        {
+            var output = new StringWriter();
+            Console.SetOut(output);
+            await TelgramBotHelper.Test("Проверка", true);
+            Assert.Contains("I am user 7000000001 and my name is Web1 Bot", output.ToString());
+            await WaitForSentToOwner("Проверка", 1);
         }
     }
 }
