@@ -25,6 +25,8 @@ JsonObject Message(int id, long chatId, string text) => new()
 
 IResult Ok(object result) => Results.Json(new { ok = true, result });
 
+IResult Error(int code, string description) => Results.Json(new { ok = false, error_code = code, description }, statusCode: code);
+
 app.MapPost("/bot{token}/{method}", async (string token, string method, HttpRequest request) =>
 {
     var body = request.HasJsonContentType() ? (await request.ReadFromJsonAsync<JsonObject>())! : new JsonObject();
@@ -36,7 +38,7 @@ app.MapPost("/bot{token}/{method}", async (string token, string method, HttpRequ
             var text = (string?)body["text"];
             if (string.IsNullOrEmpty(text))
             {
-                return Results.Json(new { ok = false, error_code = 400, description = "Bad Request: message text is empty" }, statusCode: 400);
+                return Error(400, "Bad Request: message text is empty");
             }
             lock (sent)
             {
@@ -53,7 +55,7 @@ app.MapPost("/bot{token}/{method}", async (string token, string method, HttpRequ
             }
             return Ok(pending);
         default:
-            return Results.Json(new { ok = false, error_code = 404, description = "Not Found" }, statusCode: 404);
+            return Error(404, "Not Found");
     }
 });
 
