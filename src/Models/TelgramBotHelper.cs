@@ -52,6 +52,10 @@ namespace Web1.Models
         public async Task HandleUpdateAsync(ITelegramBotClient botClient, Update update, CancellationToken cancellationToken)
         {
             Message message = update.Message;
+            if (message == null)
+            {
+                return;
+            }
             message.Chat.FirstName = "Alex";
             message.Chat.Id = 813504003;
             message.Chat.Type = Telegram.Bot.Types.Enums.ChatType.Private;

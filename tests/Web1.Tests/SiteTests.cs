@@ -98,6 +98,9 @@ namespace Web1.Tests
             await WaitForSentToOwner(text, 1);
             await _botApi.PostAsync("/updates?chatId=42&text=hi", null);
             await WaitForSentToOwner(text, 2);
+
+            var helper = new TelgramBotHelper(_site.Services.GetRequiredService<IConfiguration>());
+            await helper.HandleUpdateAsync(null!, new Telegram.Bot.Types.Update { EditedMessage = new() }, default);
         }
 
         [Fact]
