@@ -4,7 +4,7 @@ namespace Web1.Interfaces
 {
     public interface IAllProducts
     {
-        IEnumerable<Products> AllProductc { get; }
+        IEnumerable<Products> AllProducts { get; }
         IEnumerable<Products> FavProducts { get; set; }
 
         public Products GetObjectProduct(int productId);

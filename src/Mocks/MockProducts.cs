@@ -6,7 +6,7 @@ namespace Web1.Mocks
     public class MockProducts : IAllProducts
     {
         private readonly IProductCategories _categoryProduct = new MockCategories();
-        public IEnumerable<Products> AllProductc {
+        public IEnumerable<Products> AllProducts {
             get
             {
                 return new List<Products>
@@ -43,7 +43,7 @@ namespace Web1.Mocks
 
         public Products GetObjectProduct(int productId)
         {
-            return AllProductc.First(p => p.Id == productId);
+            return AllProducts.First(p => p.Id == productId);
         }
     }
 }
